@@ -22,7 +22,8 @@ namespace ScientificCalculator
         private double _memoryStore = 0;
         /// <summary>
         /// The three stacks are fields shared between InfixPolandToReversePoland and EqualHandle,
-        /// not locals; they keep their state between calls.
+        /// not locals; EqualHandle clears _stack2 and _stack3 before each evaluation, since a failed
+        /// one leaves tokens behind.
         /// </summary>
         private Stack<string> _stack1 = new Stack<string>(); // for operator only
         private Stack<string> _stack2 = new Stack<string>(); // holds the reverse order for calculation
@@ -75,7 +76,7 @@ namespace ScientificCalculator
             _operations.Add("log₁₀");
             _operations.Add("logₓy");
             _operations.Add("ln");
-            _operations.Add("N");
+            _operations.Add("C");
             _operations.Add("^");
             textDisplay.Focus();
             Tolk.Load();
@@ -581,9 +582,7 @@ namespace ScientificCalculator
                     case "÷":
                         operation = "/";
                         break;
-                    // This is the XAML entity of ±; the caption arrives already decoded, so the
-                    // literal string here never matches the button text.
-                    case "&#x00B1;": //±
+                    case "±":
                         operation = "-";
                         break;
                     case "√":
@@ -643,7 +642,7 @@ namespace ScientificCalculator
                         operation = "1/";
                         break;
                     case "nCr":
-                        operation = "N";
+                        operation = "C";
                         break;
                     default:
                         // Unknown operations reach ExceptionHandle through the catch below.
@@ -677,6 +676,8 @@ namespace ScientificCalculator
             try
             {
                 _textList.Clear();
+                _stack2.Clear();
+                _stack3.Clear();
                 string tmp = textDisplay.Text;
                 string temp = string.Empty;
                 // Tokenises by growing temp one character at a time until it exactly matches an
@@ -818,8 +819,6 @@ namespace ScientificCalculator
                                 b = _stack2.Pop();
                                 _stack2.Push(MyMath.MyMod(b, a));
                                 break;
-                            // Keystroke "nCr" enters "N", so this case is reached only if the
-                            // token list contains "C".
                             case "C":
                                 a = _stack2.Pop();
                                 b = _stack2.Pop();

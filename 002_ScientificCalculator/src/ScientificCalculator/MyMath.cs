@@ -135,14 +135,15 @@ namespace ScientificCalculator
             {
                 return "Error";
             }
-            // Any multiple of 180, including 0 and -360, returns an exact "0". The sine of 180
-            // degrees after conversion is Math.Sin(Math.PI), which prints as about 1.2E-16.
-            if (number % 180 == 0)
+            // In degree mode any multiple of 180, including 0 and -360, returns an exact "0". The
+            // sine of 180 degrees after conversion is Math.Sin(Math.PI), which prints as about
+            // 1.2E-16.
+            if (!isRadian && number % 180 == 0)
                 return "0";
             else
             {
                 double result;
-                if (isRadian)
+                if (!isRadian)
                     result = Math.Sin(DegreeToRadian(number));
                 else
                     result = Math.Sin(number);
@@ -161,7 +162,7 @@ namespace ScientificCalculator
             {
                 return "Error";
             }
-            if (number % 180 == 0)
+            if (number == 0)
                 return "0";
             else
             {
@@ -188,7 +189,7 @@ namespace ScientificCalculator
                 return "Error";
             }
             double result;
-            if (isRadian)
+            if (!isRadian)
                 result = Math.Cos(DegreeToRadian(number));
             else
                 result = Math.Cos(number);
@@ -207,7 +208,7 @@ namespace ScientificCalculator
             {
                 return "Error";
             }
-            if (number % 180 == 0)
+            if (number == 1)
                 return "0";
             else
             {
@@ -231,16 +232,16 @@ namespace ScientificCalculator
             {
                 return "Error";
             }
-            // Only exactly 180 is short-circuited; other multiples of 180 still go through
-            // Math.Tan.
-            if (number == 180)
+            // In degree mode only exactly 180 is short-circuited; other multiples of 180 still go
+            // through Math.Tan.
+            if (!isRadian && number == 180)
             {
                 return "0";
             }
             else
             {
                 double result;
-                if (isRadian)
+                if (!isRadian)
                     result = Math.Tan(DegreeToRadian(number));
                 else
                     result = Math.Tan(number);
@@ -259,7 +260,7 @@ namespace ScientificCalculator
             {
                 return "Error";
             }
-            if (number == 180)
+            if (number == 0)
             {
                 return "0";
             }
