@@ -1,5 +1,4 @@
 using System;
-using ScientificCalculator;
 using Xunit;
 
 namespace ScientificCalculator.Tests
