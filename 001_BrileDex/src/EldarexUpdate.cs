@@ -75,15 +75,16 @@ namespace BrileDex
             }
         }
 
-        public void RunDownloadedMSI()
+        public bool RunDownloadedMSI()
         {
             try
             {
                 Process.Start(AppPath + @"\" + AppName);
+                return true;
             }
             catch (Exception ex)
             {
-
+                return false;
             }
         }
 

@@ -15,8 +15,9 @@ namespace AccessibleOutput
 
         public bool IsAvailable()
         {
-            // Availability is probed by speaking an empty string and using the returned flag.
-            return api.SayString(string.Empty, true);
+            // Availability is probed by speaking an empty string without flushing, and using the
+            // returned flag.
+            return api.SayString(string.Empty, false);
         }
 
         public void Speak(string text)

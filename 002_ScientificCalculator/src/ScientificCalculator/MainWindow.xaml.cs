@@ -831,6 +831,7 @@ namespace ScientificCalculator
                                 {
                                     textDisplay.Text = "שגיאה";
                                     Tolk.Output("שגיאה");
+                                    return;
                                 }
                                 // 0.3333333333333333 is the double nearest to 1/3, so 8 yields 2
                                 // up to rounding.
@@ -1272,6 +1273,8 @@ namespace ScientificCalculator
                                     _stack2.Push(ch);
                                 }
                             }
+                            else
+                                _stack2.Push(ch);
                         }
                         else if (flag & (tmp != "."))
                         {
@@ -1449,10 +1452,11 @@ namespace ScientificCalculator
                     {
                         if (MessageBox.Show("גרסה חדשה הורדה ומוכנה להתקנה , האם להתחיל בהתקנה ?", "עדכון", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                         {
-                            pu.RunDownloadedMSI();
                             // Shutdown comes after starting the installer so the running
-                            // executable does not block the upgrade.
-                            Application.Current.Shutdown();
+                            // executable does not block the upgrade; if it fails to start, the
+                            // calculator stays open.
+                            if (pu.RunDownloadedMSI())
+                                Application.Current.Shutdown();
                         }
                         else
                             return;
