@@ -1435,8 +1435,8 @@ namespace ScientificCalculator
             try
             {
                 string msiInstallerName = "ScientificCalculatorSetup.msi";
-                string currentWasmVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-                string versionFileName = "LatestCalculatorVersion";
+                string currentVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+                string updateControllerName = "LatestCalculatorVersion";
 
                 string workingDir = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
                 // This overwrites the value on the line above, so downloads always go to a folder
@@ -1444,30 +1444,30 @@ namespace ScientificCalculator
                 workingDir = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\My Calrofen Books\Update";
 
 
-                EldarexUpdate pu = new EldarexUpdate(msiInstallerName, currentWasmVersion, workingDir, versionFileName);
+                EldarexUpdate update = new EldarexUpdate(msiInstallerName, currentVersion, workingDir, updateControllerName);
 
-                if (pu.CheckVersionOnRemote() == true)
+                if (update.CheckVersionOnRemote() == true)
                 {
-                    if (pu.HasAPandingVersion())
+                    if (update.HasAPandingVersion())
                     {
                         if (MessageBox.Show("גרסה חדשה הורדה ומוכנה להתקנה , האם להתחיל בהתקנה ?", "עדכון", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                         {
                             // Shutdown comes after starting the installer so the running
                             // executable does not block the upgrade; if it fails to start, the
                             // calculator stays open.
-                            if (pu.RunDownloadedMSI())
+                            if (update.RunDownloadedMSI())
                                 Application.Current.Shutdown();
                         }
                         else
                             return;
                     }
                     else
-                        pu.DownloadLatestVersion();
+                        update.DownloadLatestVersion();
                 }
                 else
                 {
-                    if (pu.HasAPandingVersion())
-                        pu.DeleteDownloadedMSI();
+                    if (update.HasAPandingVersion())
+                        update.DeleteDownloadedMSI();
                 }
             }
             catch (Exception)
