@@ -214,33 +214,27 @@ namespace ScientificCalculator
                         e.Handled = true;
                         break;
                     case Key.S:
-                        var sFunction = shiftKey ? "sin⁻¹" : "sin";
-                        OperationHandle(sFunction);
+                        OperationHandle(shiftKey ? "sin⁻¹" : "sin");
                         e.Handled = true;
                         break;
                     case Key.C:
-                        var cFunction = shiftKey ? "cos⁻¹" : "cos";
-                        OperationHandle(cFunction);
+                        OperationHandle(shiftKey ? "cos⁻¹" : "cos");
                         e.Handled = true;
                         break;
                     case Key.T:
-                        var tFunction = shiftKey ? "tan⁻¹" : "tan";
-                        OperationHandle(tFunction);
+                        OperationHandle(shiftKey ? "tan⁻¹" : "tan");
                         e.Handled = true;
                         break;
                     case Key.E:
-                        var eFunction = shiftKey ? "eˣ" : "e";
-                        OperationHandle(eFunction);
+                        OperationHandle(shiftKey ? "eˣ" : "e");
                         e.Handled = true;
                         break;
                     case Key.N:
-                        var nFunction = shiftKey ? "nCr" : "ln";
-                        OperationHandle(nFunction);
+                        OperationHandle(shiftKey ? "nCr" : "ln");
                         e.Handled = true;
                         break;
                     case Key.Q:
-                        var qFunction = shiftKey ? "ʸ√x" : "√";
-                        OperationHandle(qFunction);
+                        OperationHandle(shiftKey ? "ʸ√x" : "√");
                         e.Handled = true;
                         break;
                     case Key.P:
@@ -248,8 +242,7 @@ namespace ScientificCalculator
                         e.Handled = true;
                         break;
                     case Key.L:
-                        var lFunction = shiftKey ? "logₓ(y)" : "log₁₀";
-                        OperationHandle(lFunction);
+                        OperationHandle(shiftKey ? "logₓ(y)" : "log₁₀");
                         e.Handled = true;
                         break;
                     case Key.X:
