@@ -835,18 +835,17 @@ namespace ScientificCalculator
                                 // root index: "27 sqtx 3" gives 3.
                                 a = _stack2.Pop();
                                 b = _stack2.Pop();
-                                var tempa11 = Convert.ToDouble(b);
-                                var tempb11 = 1 / Convert.ToDouble(a);
-                                var transtempa11 = Math.Pow(tempa11, tempb11).ToString();
-                                _stack2.Push(transtempa11);
+                                var radicand = Convert.ToDouble(b);
+                                var exponent = 1 / Convert.ToDouble(a);
+                                _stack2.Push(Math.Pow(radicand, exponent).ToString());
                                 break;
                             case "logₓy":
                                 a = _stack2.Pop();
                                 b = _stack2.Pop();
                                 // Change of base: log of a to base b, computed as ln a / ln b; for
                                 // b = 2 and a = 8 this gives 3.
-                                var tempB = Math.Log(Convert.ToDouble(a)) / Math.Log(Convert.ToDouble(b));
-                                _stack2.Push(tempB.ToString());
+                                var logarithm = Math.Log(Convert.ToDouble(a)) / Math.Log(Convert.ToDouble(b));
+                                _stack2.Push(logarithm.ToString());
                                 break;
                             default:
                                 // An unknown token that is last in the postfix sequence shows the
@@ -1022,7 +1021,7 @@ namespace ScientificCalculator
         {
             try
             {
-                double tmp = Convert.ToDouble(str);
+                Convert.ToDouble(str);
             }
             catch
             {
@@ -1139,7 +1138,7 @@ namespace ScientificCalculator
                                 {
                                     i++;
                                     ch = list[i];
-                                    var index = true;
+                                    var stoppedOnToken = true;
                                     // Collects the digits of the divisor after "π/" into one
                                     // number, e.g. "π","/","1","2" gives 180/12 = 15.
                                     while (IsNumber(ch))
@@ -1152,11 +1151,11 @@ namespace ScientificCalculator
                                         }
                                         else
                                         {
-                                            index = false;
+                                            stoppedOnToken = false;
                                             break;
                                         }
                                     }
-                                    if (index)
+                                    if (stoppedOnToken)
                                     {
 
                                         // The digit run ended on a non-digit token, so step back
@@ -1188,20 +1187,18 @@ namespace ScientificCalculator
                         }
                         else
                         {
-                            var tmpString = (180).ToString();
-                            _stack2.Push(tmpString);
+                            _stack2.Push((180).ToString());
                         }
                     }
                     else
                     {
-                        ch = (3.141592653589793).ToString();
+                        ch = Math.PI.ToString();
                         _stack2.Push(ch);
                     }
                 }
                 else if (tmp == "e")
                 {
-                    var transtmp = (2.718281828459045).ToString();
-                    _stack2.Push(transtmp);
+                    _stack2.Push(Math.E.ToString());
                 }
                 else
                 {
