@@ -18,7 +18,6 @@ namespace ScientificCalculator
         private bool _IsShowExpression = false;
         private string _foregroundColor = "כתום";
         private string _backgroundColor = "שחור";
-        private string _textColProor;
         private double _memoryStore = 0;
         /// <summary>
         /// The three stacks are fields shared between InfixPolandToReversePoland and EqualHandle,
@@ -1300,14 +1299,14 @@ namespace ScientificCalculator
         #region DynamicSettings
 
         /// <summary>
-        /// Works like MnuBackground_Click, but checks against _textColProor, which is never
-        /// assigned here, so the equality check never blocks a choice.
+        /// Works like MnuBackground_Click, but checks against _textColor, which Btn_Text_Color
+        /// sets.
         /// </summary>
         private void Btn_Background_Color(object sender, RoutedEventArgs e)
         {
             MenuItem btn = (MenuItem)sender;
             string bground = btn.Header.ToString();
-            if (bground == _textColProor)
+            if (bground == _textColor)
             {
                 MessageBox.Show("אנא בחר צבעי רקע וטקסט שונים", "שגיאה", MessageBoxButton.OK, MessageBoxImage.Error);
                 btn.IsChecked = false;
