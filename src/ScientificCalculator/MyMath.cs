@@ -289,7 +289,7 @@ namespace ScientificCalculator
                     return "0";//Ln 1=0
                 else if (number <= 0)
                     return "Error";
-                return Math.Log(Convert.ToDouble(a)).ToString();
+                return Math.Log(number).ToString();
             }
             catch
             {
