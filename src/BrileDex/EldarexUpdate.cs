@@ -82,7 +82,7 @@ namespace BrileDex
                 Process.Start(AppPath + @"\" + AppName);
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -108,7 +108,7 @@ namespace BrileDex
                 if (e.Error != null) File.Delete(AppPath + @"\" + "setup.tmp");
                 else File.Move(AppPath + @"\" + "setup.tmp", AppPath + @"\" + AppName);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }
